@@ -867,6 +867,7 @@ public class AssetLoader : MonoBehaviour
 
     public void QuitGame()
     {
+        gameStarted = false;
         gamePaused = false;
         guiCanvas.enabled = false;
         pauseCanvas.enabled = false;
