@@ -206,4 +206,25 @@ public class GameTests : IDisposable
         Assert.Contains(PlayerSprite, Loader.player.idleFrames);
         Assert.True(Loader.player.GetComponent<SpriteRenderer>().flipX);
     }
+
+    [Fact]
+    public void ReloadShowsTheChangedFilesAndFreshCoins()
+    {
+        Launch();
+        scene.Play("start");
+        scene.Play("coin 1");
+        string settings = File.ReadAllText(StreamingAsset("Settings.txt"));
+        File.WriteAllText(StreamingAsset("Settings.txt"), settings.Replace("Start_Game_Button_Font_Colour = #FFFFFF", "Start_Game_Button_Font_Colour = #00F"));
+        File.Copy(StreamingAsset("Character_Spritesheet_Jump.png"), StreamingAsset("Character_Spritesheet_Idle.png"), true);
+
+        string shown = scene.Play("R");
+
+        Assert.Contains("idle 2,", shown);
+        Assert.Equal(Rgb(0, 0, 255), Loader.startGameButtonText.color);
+        Assert.Equal(2, Loader.player.idleFrames.Count);
+        Assert.Equal(6, Loader.player.moveFrames.Count);
+        Assert.Equal(5, Loader.coinHolder.childCount);
+        Assert.Equal(6, Loader.coinHolder.GetChild(0).GetComponent<Coin>().frames.Count);
+        Assert.Equal("0", Loader.coinLabelText.text);
+    }
 }

@@ -491,6 +491,7 @@ public class AssetLoader : MonoBehaviour
 	
         int columns = t.width / 128;
         Vector2 pivot = new Vector2(0.5f, 0.5f);
+        player.idleFrames.Clear();
 
         for (int i = 0; i < columns; i++)
         {
@@ -512,6 +513,7 @@ public class AssetLoader : MonoBehaviour
 	
         int columns = t.width / 128;
         Vector2 pivot = new Vector2(0.5f, 0.5f);
+        player.moveFrames.Clear();
         for (int i = 0; i < columns; i++)
         {
             Sprite s = Sprite.Create(t, new Rect(i * 128, 0, 128, 196), pivot, 128);
@@ -532,6 +534,7 @@ public class AssetLoader : MonoBehaviour
 	
         int columns = t.width / 128;
         Vector2 pivot = new Vector2(0.5f, 0.5f);
+        player.jumpFrames.Clear();
         for (int i = 0; i < columns; i++)
         {
             Sprite s = Sprite.Create(t, new Rect(i * 128, 0, 128, 196), pivot, 128);
