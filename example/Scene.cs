@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public class Scene
 {
-    public const float FrameTime = 0.1f;
+    private const float FrameTime = 0.1f;
 
     public readonly AssetLoader loader;
     private readonly Button startGameButton;
