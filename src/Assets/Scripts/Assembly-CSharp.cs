@@ -807,24 +807,24 @@ public class AssetLoader : MonoBehaviour
             var data = reader.ReadLine();
             if (data.Contains('='))
             {
-                string value = data.Split('=')[0].Trim();
-                string length = data.Split('=')[1].Trim();
-                switch (value)
+                string key = data.Split('=')[0].Trim();
+                string value = data.Split('=')[1].Trim();
+                switch (key)
                 {
                     case "Start_Game_Button_Font_Colour":
-                        startGameButtonFontColour = length;
+                        startGameButtonFontColour = value;
                         break;
                     case "Coin_Label_Font_Colour":
-                        coinLabelFontColour = length;
+                        coinLabelFontColour = value;
                         break;
                     case "Quit_Button_Font_Colour":
-                        quitButtonFontColour = length;
+                        quitButtonFontColour = value;
                         break;
                     case "Audio_Slider_Font_Colour":
-                        audioSliderFontColour = length;
+                        audioSliderFontColour = value;
                         break;
                     case "Header_Font_Colour":
-                        headerFontColour = length;
+                        headerFontColour = value;
                         break;
                 }
             }
