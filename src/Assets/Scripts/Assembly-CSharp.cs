@@ -412,9 +412,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -548,9 +548,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -565,9 +565,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -579,8 +579,8 @@ public class AssetLoader : MonoBehaviour
     private void LoadStartGameButtonFont()
     {
         url = System.IO.Path.Combine(Application.streamingAssetsPath, "Start_Game_Button_Font.ttf");
-        var tilesData = System.IO.File.ReadAllBytes(url);
-        System.IO.File.WriteAllBytes(url, tilesData);
+        var fontData = System.IO.File.ReadAllBytes(url);
+        System.IO.File.WriteAllBytes(url, fontData);
         TMP_FontAsset font = TMP_FontAsset.CreateFontAsset(new Font(url));
         Color fontColour;
         if (ColorUtility.TryParseHtmlString(startGameButtonFontColour, out fontColour))
@@ -596,9 +596,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -610,8 +610,8 @@ public class AssetLoader : MonoBehaviour
     private void LoadCoinLabelFont()
     {
         url = System.IO.Path.Combine(Application.streamingAssetsPath, "Coin_Label_Font.ttf");
-        var tilesData = System.IO.File.ReadAllBytes(url);
-        System.IO.File.WriteAllBytes(url, tilesData);
+        var fontData = System.IO.File.ReadAllBytes(url);
+        System.IO.File.WriteAllBytes(url, fontData);
         TMP_FontAsset font = TMP_FontAsset.CreateFontAsset(new Font(url));
         Color fontColour;
         if (ColorUtility.TryParseHtmlString(coinLabelFontColour, out fontColour))
@@ -627,9 +627,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -644,9 +644,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -661,9 +661,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -675,8 +675,8 @@ public class AssetLoader : MonoBehaviour
     private void LoadQuitButtonFont()
     {
         url = System.IO.Path.Combine(Application.streamingAssetsPath, "Quit_Button_Font.ttf");
-        var tilesData = System.IO.File.ReadAllBytes(url);
-        System.IO.File.WriteAllBytes(url, tilesData);
+        var fontData = System.IO.File.ReadAllBytes(url);
+        System.IO.File.WriteAllBytes(url, fontData);
         TMP_FontAsset font = TMP_FontAsset.CreateFontAsset(new Font(url));
         Color fontColour;
         if (ColorUtility.TryParseHtmlString(quitButtonFontColour, out fontColour))
@@ -692,9 +692,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -709,9 +709,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -726,9 +726,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -743,9 +743,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -757,8 +757,8 @@ public class AssetLoader : MonoBehaviour
     private void LoadAudioSliderFont()
     {
         url = System.IO.Path.Combine(Application.streamingAssetsPath, "Audio_Slider_Font.ttf");
-        var tilesData = System.IO.File.ReadAllBytes(url);
-        System.IO.File.WriteAllBytes(url, tilesData);
+        var fontData = System.IO.File.ReadAllBytes(url);
+        System.IO.File.WriteAllBytes(url, fontData);
         TMP_FontAsset font = TMP_FontAsset.CreateFontAsset(new Font(url));
         Color fontColour;
         if (ColorUtility.TryParseHtmlString(audioSliderFontColour, out fontColour))
@@ -774,9 +774,9 @@ public class AssetLoader : MonoBehaviour
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        var tilesData = System.IO.File.ReadAllBytes(url);
+        var imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(tilesData);
+        t.LoadImage(imageData);
 	
 
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -788,8 +788,8 @@ public class AssetLoader : MonoBehaviour
     private void LoadHeaderFont()
     {
         url = System.IO.Path.Combine(Application.streamingAssetsPath, "Header_Font.ttf");
-        var tilesData = System.IO.File.ReadAllBytes(url);
-        System.IO.File.WriteAllBytes(url, tilesData);
+        var fontData = System.IO.File.ReadAllBytes(url);
+        System.IO.File.WriteAllBytes(url, fontData);
         TMP_FontAsset font = TMP_FontAsset.CreateFontAsset(new Font(url));
         Color fontColour;
         if (ColorUtility.TryParseHtmlString(headerFontColour, out fontColour))
