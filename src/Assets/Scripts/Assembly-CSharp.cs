@@ -427,18 +427,18 @@ public class AssetLoader : MonoBehaviour
     {
         url = System.IO.Path.Combine(Application.streamingAssetsPath, "Coin_Animation.png");
         string collectUrl = System.IO.Path.Combine(Application.streamingAssetsPath, "Coin_Collect_Animation.png");
-        byte[] iconData;
-        byte[] collectIconData;
+        byte[] imageData;
+        byte[] collectImageData;
         Texture2D t = new Texture2D(2, 2);
         Texture2D collectT = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
         collectT.filterMode = FilterMode.Point;
 
-        iconData = System.IO.File.ReadAllBytes(url);
-        collectIconData = System.IO.File.ReadAllBytes(collectUrl);
+        imageData = System.IO.File.ReadAllBytes(url);
+        collectImageData = System.IO.File.ReadAllBytes(collectUrl);
 
-        t.LoadImage(iconData);
-        collectT.LoadImage(collectIconData);
+        t.LoadImage(imageData);
+        collectT.LoadImage(collectImageData);
 	
         int columns = t.width / 128;
         int collectColumns = collectT.width / 128;
@@ -481,13 +481,13 @@ public class AssetLoader : MonoBehaviour
     void LoadIdleSpriteSheet()
     {
         url = System.IO.Path.Combine(Application.streamingAssetsPath, "Character_Spritesheet_Idle.png");
-        byte[] iconData;
+        byte[] imageData;
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        iconData = System.IO.File.ReadAllBytes(url);
+        imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(iconData);
+        t.LoadImage(imageData);
 	
         int columns = t.width / 128;
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -503,13 +503,13 @@ public class AssetLoader : MonoBehaviour
     void LoadMoveSpriteSheet()
     {
         url = System.IO.Path.Combine(Application.streamingAssetsPath, "Character_Spritesheet_Move.png");
-        byte[] iconData;
+        byte[] imageData;
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        iconData = System.IO.File.ReadAllBytes(url);
+        imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(iconData);
+        t.LoadImage(imageData);
 	
         int columns = t.width / 128;
         Vector2 pivot = new Vector2(0.5f, 0.5f);
@@ -524,13 +524,13 @@ public class AssetLoader : MonoBehaviour
     void LoadJumpSpriteSheet()
     {
         url = System.IO.Path.Combine(Application.streamingAssetsPath, "Character_Spritesheet_Jump.png");
-        byte[] iconData;
+        byte[] imageData;
         Texture2D t = new Texture2D(2, 2);
         t.filterMode = FilterMode.Point;
 
-        iconData = System.IO.File.ReadAllBytes(url);
+        imageData = System.IO.File.ReadAllBytes(url);
 
-        t.LoadImage(iconData);
+        t.LoadImage(imageData);
 	
         int columns = t.width / 128;
         Vector2 pivot = new Vector2(0.5f, 0.5f);
